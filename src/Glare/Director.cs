@@ -96,7 +96,7 @@ namespace Glare
     private bool _vpathWaveSpawned = false;
     private bool _hpathWaveSpawned = false;
 
-    private GlobalStructs.BulletType _currentWeapon = GlobalStructs.BulletType.BLASTER;
+    private GlobalStructs.BulletType _currentWeapon = GlobalStructs.BulletType.NORMAL;
 
     //Medal statistics
     private int _bombKills = 0;
@@ -767,10 +767,10 @@ namespace Glare
                     lifeField = false;
                     break;
                 case 4:
-                    speedField = false;
+                    bombField = false;
                     break;
                 case 5:
-                    bombField = false;
+                    speedField = false;
                     break;
                 default: break;
             }
@@ -793,10 +793,10 @@ namespace Glare
                     lifeField = false;
                     break;
                 case 4:
-                    speedField = false;
+                    bombField = false;
                     break;
                 case 5:
-                    bombField = false;
+                    speedField = false;
                     break;
                 default: break;
             }
@@ -920,6 +920,11 @@ namespace Glare
         _vpathWaveSpawned = false;
         _hpathWaveSpawned = false;
         _displayList = new Queue<Medals.Medal>();
+        bombProb = 0.0f;
+        bombField = false;
+        _bossSpawned = false;
+        _enemiesPerWave = 50;
+        _enemiesToSpawn = 50;
 
         _timeSinceLastFire = 0;
         _timeSinceLastHurt = 0;

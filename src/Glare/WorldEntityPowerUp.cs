@@ -154,7 +154,7 @@ namespace Glare
 
         public override void Collide(GlobalStructs.Side collidedWith, int worldId)
         {
-            if (collidedWith == GlobalStructs.Side.PLAYER)
+            if (collidedWith == GlobalStructs.Side.FRIENDLY)
             {
                 if (worldId == Settings.PLAYERENTITYID)
                 {
