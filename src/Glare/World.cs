@@ -770,11 +770,19 @@ namespace Glare
 
             if (Settings.DRAWTITLESAFE)
             {
-                Gfx.Instance.DrawRectangle(new Rectangle(128, 72, 1024, 2));
-                Gfx.Instance.DrawRectangle(new Rectangle(128, 646, 1024, 2));
-                Gfx.Instance.DrawRectangle(new Rectangle(128, 72, 2, 576));
-                Gfx.Instance.DrawRectangle(new Rectangle(1150, 72, 2, 576));
+                DrawFrame(new Rectangle(128, 72, 1024, 576));
             }
+        }
+
+        /// <summary>
+        /// Draws the outline of a rectangle on the screen.
+        /// </summary>
+        private void DrawFrame(Rectangle rectangle)
+        {
+            Gfx.Instance.DrawRectangle(new Rectangle(rectangle.X, rectangle.Y, rectangle.Width, 2));
+            Gfx.Instance.DrawRectangle(new Rectangle(rectangle.X, rectangle.Bottom - 2, rectangle.Width, 2));
+            Gfx.Instance.DrawRectangle(new Rectangle(rectangle.X, rectangle.Y, 2, rectangle.Height));
+            Gfx.Instance.DrawRectangle(new Rectangle(rectangle.Right - 2, rectangle.Y, 2, rectangle.Height));
         }
 
         private void DrawText(string text, int x, int y, GlobalStructs.Fonts font)
@@ -818,17 +826,17 @@ namespace Glare
 
             for (int i = 0; i < types.Length; i++)
             {
-                DrawText(types[i] + " kills: " + _director.GetKills(types[i]), 560, 190 + i * 30, GlobalStructs.Fonts.BLUE10);
+                DrawText(types[i] + " kills: " + _director.GetKills(types[i]), 560, 190 + i * 30, GlobalStructs.Fonts.BLUE20);
             }
             for (int boss = 1; boss <= 5; boss++)
             {
-                DrawText("BOSS " + boss + " kills: " + _director.GetKills(GlobalStructs.AIType.BOSS, boss), 560, 370 + boss * 30, GlobalStructs.Fonts.BLUE10);
+                DrawText("BOSS " + boss + " kills: " + _director.GetKills(GlobalStructs.AIType.BOSS, boss), 560, 370 + boss * 30, GlobalStructs.Fonts.BLUE20);
             }
 
             DrawText("Medals", 900, 190, GlobalStructs.Fonts.BLUE20);
             for (int i = 0; i < _director._awardedList.Count; i++)
             {
-                DrawText(_director._awardedList[i].name, 900, 230 + i * 24, GlobalStructs.Fonts.BLUE10);
+                DrawText(_director._awardedList[i].name, 900, 230 + i * 24, GlobalStructs.Fonts.BLUE20);
             }
 
             DrawText("Press A", 160, 620, GlobalStructs.Fonts.RED20);
@@ -861,7 +869,7 @@ namespace Glare
                     {
                         Rectangle box = _worldEntities[i].GetBoundingBox;
                         box.Offset(-(int)_worldView.X, -(int)_worldView.Y);
-                        Gfx.Instance.DrawRectangle(box);
+                        DrawFrame(box);
                     }
                 }
             }
@@ -904,11 +912,11 @@ namespace Glare
 
             if (Settings.DRAWDEBUGINFO)
             {
-                DrawText("Difficulty: " + _director.GetDifficulty().ToString("0.00"), 150, 160, GlobalStructs.Fonts.BLUE10);
-                DrawText("Enemies per wave: " + _director.GetWaveEnemies(), 150, 180, GlobalStructs.Fonts.BLUE10);
-                DrawText("Max on screen: " + _director.GetMaxNumberOfEnemies(), 150, 200, GlobalStructs.Fonts.BLUE10);
-                DrawText("Enemy speed: " + _director.GetEnemySpeed().ToString("0.00"), 150, 220, GlobalStructs.Fonts.BLUE10);
-                DrawText("Enemy damage: " + _director.GetEnemyDamage(), 150, 240, GlobalStructs.Fonts.BLUE10);
+                DrawText("Difficulty: " + _director.GetDifficulty().ToString("0.00"), 150, 150, GlobalStructs.Fonts.BLUE20);
+                DrawText("Enemies per wave: " + _director.GetWaveEnemies(), 150, 175, GlobalStructs.Fonts.BLUE20);
+                DrawText("Max on screen: " + _director.GetMaxNumberOfEnemies(), 150, 200, GlobalStructs.Fonts.BLUE20);
+                DrawText("Enemy speed: " + _director.GetEnemySpeed().ToString("0.00"), 150, 225, GlobalStructs.Fonts.BLUE20);
+                DrawText("Enemy damage: " + _director.GetEnemyDamage(), 150, 250, GlobalStructs.Fonts.BLUE20);
             }
         }
 
