@@ -14,7 +14,7 @@ namespace Glare
         private static readonly World instance = new World();
         public static World Instance { get; private set; }
 
-        private const int ARENASIZE = 1960;
+        private static readonly int ARENASIZE = Settings.MAPREGIONS * Settings.MAPREGIONSIZE;
         private const int FLOORTILE = 2;
 
         private GlobalStructs.WorldState _worldState = GlobalStructs.WorldState.PUSH_START;
