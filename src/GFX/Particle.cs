@@ -27,12 +27,12 @@ namespace GFX
             {
                 _alive = false;
             }
-            _lastTime = lastTime.ElapsedGameTime.TotalMilliseconds;
+            _lastTime = lastTime.TotalGameTime.TotalMilliseconds;
             if (_alive)
             {
+                _lifespan -= elapsedTime;
                 if (lastTime.TotalGameTime.TotalMilliseconds > _timeToUpdate)
                 {
-                    _lifespan -= elapsedTime;
                     _position += _direction;
                     _size += _sizeModifier;
                     _timeToUpdate = _lastTime + 200;

@@ -284,7 +284,13 @@ namespace Glare
 
         public void StopCue(int id)
         {
-            _trackCueList[id].Stop(AudioStopOptions.Immediate);
+            for (int i = 0; i < _trackCueList.Count(); i++)
+            {
+                if (_trackCueList[i] != null && _trackCueList[i].Name == _cues[id])
+                {
+                    _trackCueList[i].Stop(AudioStopOptions.Immediate);
+                }
+            }
         }
         
 

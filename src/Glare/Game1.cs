@@ -108,7 +108,7 @@ namespace Glare
                 Exit();
             }
 
-            if (gameTime.TotalGameTime.Milliseconds == 0) 
+            if (gameTime.TotalGameTime.TotalMilliseconds % 1000 < gameTime.ElapsedGameTime.TotalMilliseconds)
             {
                 FPS = numOfFrames;
                 AvgFPS = (AvgFPS + FPS) / 2;

@@ -62,6 +62,7 @@ namespace Glare
         public override void Update(GameTime gameTime) {
             if (_health <= 0) {
                 Kill(gameTime);
+                return;
             }
 
             _timeSinceSpawn += gameTime.ElapsedGameTime.Milliseconds;
@@ -101,7 +102,10 @@ namespace Glare
                         _position += _nextPosition * 4.0f * World.Instance.GetEnemySpeed();
                         break;
                     case GlobalStructs.AIType.BOSS:
-                        _position += _nextPosition * World.Instance.GetEnemySpeed();
+                        // Stops within 400 of the player, keeping its heading
+                        if ((World.Instance.GetPlayerPosition() - _position).Length() >= 400) {
+                            _position += _nextPosition * World.Instance.GetEnemySpeed();
+                        }
                         break;
                 }
             }
@@ -602,6 +606,9 @@ namespace Glare
                     }
                     _collisionBoxes[0].CreateBox(new Rectangle((int)position.X, (int)position.Y, 140, 140), -70, -70);
                     _bossType = direction;
+                    // Heads for the player from the start, as it may spawn too close to turn
+                    _nextPosition = World.Instance.GetPlayerPosition() - position;
+                    _nextPosition.Normalize();
                     break;
             }
             _alive = true;

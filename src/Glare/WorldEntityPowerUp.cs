@@ -36,6 +36,7 @@ namespace Glare
             if (_health <= 0)
             {
                 Kill(gameTime);
+                return;
             }
 
             int mapRow = (int)(_position.Y / Settings.MAPREGIONSIZE);

@@ -141,6 +141,7 @@ namespace Glare
                 }
 
                 _canAddWeapon = false;
+                _triBullets = true;
                 World.Instance.WeaponObtained();
                 _hasWeaponUntill = (int)gameTime.TotalGameTime.TotalMilliseconds + Settings.POWERUPLENGTH;
             }
@@ -153,6 +154,7 @@ namespace Glare
             if (_hasWeaponUntill <= gameTime.TotalGameTime.TotalMilliseconds)
             {
                 _bulletType = GlobalStructs.BulletType.NORMAL;
+                _triBullets = false;
                 World.Instance.SetWeaponDisplay(GlobalStructs.PowerUpStatus.FALSE);
                 _fireRate = Settings.PLAYERFIRERATE;
             }

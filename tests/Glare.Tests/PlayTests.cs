@@ -29,6 +29,21 @@ namespace Glare.Tests
         }
 
         [Fact]
+        public void AParticleMovesEvery200MsAndLivesItsLifespan()
+        {
+            TestWorld test = new TestWorld().Play();
+            test.World.SpawnParticle(GlobalStructs.ParticleColour.RED, new Vector2(500, 500), new Vector2(1, 0), 400, 0.1f, 0.01f);
+            GFX.Particle particle = test.Get<GFX.Particle[]>(test.World, "_particles")[0];
+
+            test.Frame(13);
+            Assert.Equal(new Vector2(501, 500), test.Get<Vector2>(particle, "_position"));
+            test.Frame();
+            Assert.Equal(new Vector2(502, 500), test.Get<Vector2>(particle, "_position"));
+            test.Frame(12);
+            Assert.False(particle.IsAlive());
+        }
+
+        [Fact]
         public void TheRightStickFiresACountedShotWithTheLaserCue()
         {
             TestWorld test = new TestWorld().Play();
@@ -40,6 +55,9 @@ namespace Glare.Tests
             test.Frame();
             Assert.True(bullet.GetPosition.Y < 960);
             Assert.Equal("laser", test.Get<Microsoft.Xna.Framework.Audio.Cue[]>(test.Get<Audio>(test.World, "_audio"), "_trackCueList")[0].Name);
+
+            test.Get<Audio>(test.World, "_audio").StopCue(1);
+            Assert.True(test.Get<Microsoft.Xna.Framework.Audio.Cue[]>(test.Get<Audio>(test.World, "_audio"), "_trackCueList")[0].IsStopped);
         }
 
         [Fact]
@@ -198,6 +216,24 @@ namespace Glare.Tests
             Assert.Equal(GlobalStructs.Side.ENEMY, boss.GetSide);
             Assert.Equal(1000, test.Director.GetStartingBossHealth());
             Assert.Equal(1000, boss.GetHealth);
+        }
+
+        [Fact]
+        public void ABossStopsWithin400OfThePlayerAndFiresFromItsGuns()
+        {
+            TestWorld test = new TestWorld().Play();
+            test.World.SpawnEnemy(8, GlobalStructs.AIType.BOSS, 1000, 200, new Vector2(960, 360), 1);
+            WorldEntity boss = test.Entities[test.Director.GetBossId()];
+            test.Frame(300);
+            Vector2 stopped = boss.GetPosition;
+            Assert.InRange((test.World.GetPlayerPosition() - stopped).Length(), 395, 400);
+            test.Frame(10);
+            Assert.Equal(stopped, boss.GetPosition);
+
+            test = new TestWorld().Play();
+            test.World.SpawnEnemy(8, GlobalStructs.AIType.BOSS, 1000, 200, new Vector2(960, 760), 1);
+            test.Frame(34);
+            Assert.Equal(3, Bullets(test).Count(bullet => !float.IsNaN(bullet.GetPosition.X)));
         }
     }
 }

@@ -52,6 +52,19 @@ namespace Glare.Tests
         }
 
         [Fact]
+        public void AWeaponHeldWhenTheWaveAdvancesLastsTheWaveDelayLonger()
+        {
+            TestWorld test = new TestWorld().Play();
+            WorldEntity weapon = SpawnPickup(test, GlobalStructs.PowerUpType.WEAPON);
+            test.Player.SetPosition(weapon.GetPosition + new Vector2(10, 10));
+            test.Frame(2);
+            int until = test.Get<int>(test.Player, "_hasWeaponUntill");
+            test.Director.AdvanceWave(test.GameTime);
+
+            Assert.Equal(until + Settings.WAVEDELAY, test.Get<int>(test.Player, "_hasWeaponUntill"));
+        }
+
+        [Fact]
         public void AnUncollectedPowerUpExpiresAndCanComeAgain()
         {
             TestWorld test = new TestWorld().Play();
