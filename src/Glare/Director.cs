@@ -205,7 +205,7 @@ namespace Glare
       {
           _difficultyName = "Heroic";
       }
-      if (_difficulty >= 60 && _difficulty < 75)
+      if (_difficulty >= 60 && _difficulty < 90)
       {
           _difficultyName = "Legendary";
       }
@@ -225,7 +225,7 @@ namespace Glare
       {
           _difficultyName = "Getting A Bit Crazy Huh?";
       }
-      if (_difficulty >= 170 && _difficulty < 190)
+      if (_difficulty >= 170 && _difficulty < 210)
       {
           _difficultyName = "Wow, You're Getting Quite Far";
       }
