@@ -56,8 +56,8 @@ namespace Glare
             _musicCategory = _audioEngine.GetCategory("Music");
             _sfxCategory = _audioEngine.GetCategory("Sfx");
 
-            _musicCategory.SetVolume((float)musicVolume / 10);
-            _sfxCategory.SetVolume((float)sfxVolume / 10);
+            _musicCategory.SetVolume(musicVolume / 10);
+            _sfxCategory.SetVolume(sfxVolume / 10);
 
             int nextWave;
 

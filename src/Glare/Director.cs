@@ -239,10 +239,10 @@ namespace Glare
       }
         double playerLevel=_enemiesKilled - (_timesDied * 100);
         double death = 20 - 20 * (Math.Atan(World.Instance.GetPlayerHealth() / 500));
-        _enemyDamage = Math.Atan(Math.Log((double)_enemiesKilled) / 2 + 0.8) * 120  - Math.Atan(2.9 - Math.Log((double)(World.Instance.GetPlayerHealth() / 1000 + 1))) * 50 ;
+        _enemyDamage = Math.Atan(Math.Log(_enemiesKilled) / 2 + 0.8) * 120  - Math.Atan(2.9 - Math.Log(World.Instance.GetPlayerHealth() / 1000 + 1)) * 50 ;
         _enemyDamage = 25*Math.Atan((playerLevel /400)) + 5;
-        _playerDamage = (4.0 - Math.Log((double)(World.Instance.GetPlayerHealth() / 1000 + 1))) * 60 - Math.Atan(Math.Log((double)_enemiesKilled) / 3 + 0.3) * 90;
-      Math.Log((double)(World.Instance.GetPlayerHealth() / 1000 + 1));
+        _playerDamage = (4.0 - Math.Log(World.Instance.GetPlayerHealth() / 1000 + 1)) * 60 - Math.Atan(Math.Log(_enemiesKilled) / 3 + 0.3) * 90;
+      Math.Log(World.Instance.GetPlayerHealth() / 1000 + 1);
         _enemySpeed = (float)(Math.Atan((_timeSinceLastHurt/1000-10f)/20f) + 1);
       if (_enemySpeed < 0.9)
       {
@@ -270,7 +270,7 @@ namespace Glare
         }
 
 
-      _maxEnemiesOnScreen = (int)(40 * Math.Atan((double)(_wavesSinceLastDeath / 15.0f)));
+      _maxEnemiesOnScreen = (int)(40 * Math.Atan(_wavesSinceLastDeath / 15.0f));
       if (_maxEnemiesOnScreen < 10)
       {
           _maxEnemiesOnScreen = 10;
