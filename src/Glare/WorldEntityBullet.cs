@@ -39,9 +39,9 @@ namespace Glare
             if (_alive)
             {
                 //Get Map Squares             
-                int x = (int)(_position.Y/Settings.MAPREGIONSIZE); 
-                int y = (int)(_position.X/Settings.MAPREGIONSIZE);
-                _mapSquare = x*Settings.MAPREGIONS + y;
+                int mapRow = (int)(_position.Y/Settings.MAPREGIONSIZE); 
+                int mapCol = (int)(_position.X/Settings.MAPREGIONSIZE);
+                _mapSquare = mapRow*Settings.MAPREGIONS + mapCol;
 
                 if (_bulletType == GlobalStructs.BulletType.HOMING)
                 {

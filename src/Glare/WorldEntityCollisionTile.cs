@@ -32,11 +32,11 @@ namespace Glare
 
         public override void Update(GameTime gameTime)
         {
-            int p = (int)(_position.Y / Settings.MAPREGIONSIZE);
+            int mapRow = (int)(_position.Y / Settings.MAPREGIONSIZE);
 
-            int n = (int)(_position.X / Settings.MAPREGIONSIZE);
+            int mapCol = (int)(_position.X / Settings.MAPREGIONSIZE);
 
-            _mapSquare = (p * Settings.MAPREGIONS) + n;
+            _mapSquare = (mapRow * Settings.MAPREGIONS) + mapCol;
 
             _collisionBox.Update(_position);
             _boundingBox.Update(_position);
