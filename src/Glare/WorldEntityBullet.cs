@@ -104,8 +104,7 @@ namespace Glare
         {
             if (_alive)
             {
-                Vector2 temp = _position-World.Instance.GetWorldView();
-                Gfx.Instance.drawSprite(_gfxId, temp, new Point(_frame, 0), 0.0f);
+                Gfx.Instance.drawSprite(_gfxId, _position - World.Instance.GetWorldView(), new Point(_frame, 0), 0.0f);
             }
 
             base.Draw();

@@ -105,7 +105,7 @@ namespace Glare
         private void SetNextPosition(float xPos, float yPos) 
         {
             Vector2 nextPosition = new Vector2(xPos, -yPos);
-            _nextPosition = _nextPosition += nextPosition;
+            _nextPosition += nextPosition;
 
             const float MaxVerticalSpeed = 1f;
             const float MaxHorizontalSpeed = 1f;
