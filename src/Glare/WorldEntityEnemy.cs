@@ -387,18 +387,18 @@ namespace Glare
                         break;
 
                     case 4:
-                        Vector2 _bossWingTipPosition5 = new Vector2(250, 250) - new Vector2(237, 119);
-                        float _bossWingTipDistance5 = _bossWingTipPosition5.Length();
-                        _bossWingTipPosition5.Normalize();
+                        Vector2 _bossWingTipPosition4 = new Vector2(250, 250) - new Vector2(237, 119);
+                        float _bossWingTipDistance4 = _bossWingTipPosition4.Length();
+                        _bossWingTipPosition4.Normalize();
                         GFX.Gfx.Instance.drawSprite(_gfxId, gfxPosition, new Point(_frame, 0), _facing + (float)Math.PI / 2, new Vector2(250, 250));
-                        GFX.Gfx.Instance.drawSprite(38, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition5) + (float)Math.PI / 2) * _bossWingTipDistance5, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
-                        GFX.Gfx.Instance.drawSprite(62, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition5) + (float)Math.PI / 4 + (float)Math.PI / 2) * _bossWingTipDistance5, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
-                        GFX.Gfx.Instance.drawSprite(56, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition5) + (float)Math.PI / 2 + (float)Math.PI / 2) * _bossWingTipDistance5, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
-                        GFX.Gfx.Instance.drawSprite(57, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition5) + 3 * (float)Math.PI / 4 + (float)Math.PI / 2) * _bossWingTipDistance5, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
-                        GFX.Gfx.Instance.drawSprite(38, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition5) + (float)Math.PI + (float)Math.PI / 2) * _bossWingTipDistance5, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
-                        GFX.Gfx.Instance.drawSprite(57, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition5) - (float)Math.PI / 4 + (float)Math.PI / 2) * _bossWingTipDistance5, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
-                        GFX.Gfx.Instance.drawSprite(56, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition5) - (float)Math.PI / 2 + (float)Math.PI / 2) * _bossWingTipDistance5, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
-                        GFX.Gfx.Instance.drawSprite(62, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition5) - 3 * (float)Math.PI / 4 + (float)Math.PI / 2) * _bossWingTipDistance5, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
+                        GFX.Gfx.Instance.drawSprite(38, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition4) + (float)Math.PI / 2) * _bossWingTipDistance4, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
+                        GFX.Gfx.Instance.drawSprite(62, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition4) + (float)Math.PI / 4 + (float)Math.PI / 2) * _bossWingTipDistance4, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
+                        GFX.Gfx.Instance.drawSprite(56, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition4) + (float)Math.PI / 2 + (float)Math.PI / 2) * _bossWingTipDistance4, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
+                        GFX.Gfx.Instance.drawSprite(57, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition4) + 3 * (float)Math.PI / 4 + (float)Math.PI / 2) * _bossWingTipDistance4, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
+                        GFX.Gfx.Instance.drawSprite(38, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition4) + (float)Math.PI + (float)Math.PI / 2) * _bossWingTipDistance4, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
+                        GFX.Gfx.Instance.drawSprite(57, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition4) - (float)Math.PI / 4 + (float)Math.PI / 2) * _bossWingTipDistance4, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
+                        GFX.Gfx.Instance.drawSprite(56, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition4) - (float)Math.PI / 2 + (float)Math.PI / 2) * _bossWingTipDistance4, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
+                        GFX.Gfx.Instance.drawSprite(62, gfxPosition + AngleToVector(_facing + VectorToAngle(_bossWingTipPosition4) - 3 * (float)Math.PI / 4 + (float)Math.PI / 2) * _bossWingTipDistance4, new Point(0, 0), VectorToAngle(_firingVector) - (float)Math.PI / 2, new Vector2(25, 25));
                         break;
 
                     case 5:
