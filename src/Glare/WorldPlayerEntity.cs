@@ -34,7 +34,7 @@ namespace Glare
         private int _health = 1000;
         private int _lives = 3;
         private int _bombs = 10;
-        private Boolean _triBullets = false;
+        private Boolean _hasWeapon = false;
         private Boolean _speed = false;
         private Boolean _canAddBomb = false;
         private Boolean _canAddLife = false;
@@ -141,7 +141,7 @@ namespace Glare
                 }
 
                 _canAddWeapon = false;
-                _triBullets = true;
+                _hasWeapon = true;
                 World.Instance.WeaponObtained();
                 _hasWeaponUntill = (int)gameTime.TotalGameTime.TotalMilliseconds + Settings.POWERUPLENGTH;
             }
@@ -154,7 +154,7 @@ namespace Glare
             if (_hasWeaponUntill <= gameTime.TotalGameTime.TotalMilliseconds)
             {
                 _bulletType = GlobalStructs.BulletType.NORMAL;
-                _triBullets = false;
+                _hasWeapon = false;
                 World.Instance.SetWeaponDisplay(GlobalStructs.PowerUpStatus.FALSE);
                 _fireRate = Settings.PLAYERFIRERATE;
             }
@@ -531,7 +531,7 @@ namespace Glare
             _collisionBoxes[0].CreateBox(new Rectangle((int)position.X, (int)position.Y, 70, 70), -35, -35);
             _alive = true;
             _position = position;
-            _triBullets = false;
+            _hasWeapon = false;
             _side = side;
             _health = health;
             _lives = Settings.STARTINGLIVES;
@@ -635,7 +635,7 @@ namespace Glare
                 _hasSpeedUntill += Settings.WAVEDELAY;
             }
 
-            if (_triBullets)
+            if (_hasWeapon)
             {
                 _hasWeaponUntill += Settings.WAVEDELAY;
             }
