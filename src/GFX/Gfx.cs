@@ -30,7 +30,7 @@ namespace GFX
         }
 
 
-        public void spriteBatch(SpriteBatch spriteBatch) 
+        public void setSpriteBatch(SpriteBatch spriteBatch) 
         {
             _spriteBatch = spriteBatch;
         }

@@ -56,7 +56,7 @@ namespace Glare
             // Create a new SpriteBatch, which can be used to draw textures.
             spriteBatch = new SpriteBatch(GraphicsDevice);
 
-            Gfx.Instance.spriteBatch(spriteBatch);
+            Gfx.Instance.setSpriteBatch(spriteBatch);
 
             XDocument document;
 
